@@ -17,7 +17,7 @@ namespace Ciclope.Win.ConsoleConfig.Tests {
       string senhaLonga = new string('s', 30) + "0123456789" + new string('S', 30);
       string[] respostas = { "db.local", "5432", "ciclope", "", senhaLonga, "pabx.local", "5038", "10000", "20000", "2" };
 
-      string[] linhas = ExecutaAssistente(string.Join("\n", respostas) + "\n");
+      string[] linhas = ExecutaAssistente(string.Join("\n", respostas) + "\n\n");
 
       Assert.Equal(respostas.Append("Procurando").Concat(PalavrasFixas), linhas);
     }
@@ -26,7 +26,7 @@ namespace Ciclope.Win.ConsoleConfig.Tests {
     public void ModeloItflexPedeEGravaOToken() {
       string[] respostas = { "10.0.0.5", "3306", "banco", "root", "segredo", "pabx", "8021", "4000", "4999", "3" };
 
-      string[] linhas = ExecutaAssistente(string.Join("\n", respostas) + "tok-123\n\n");
+      string[] linhas = ExecutaAssistente(string.Join("\n", respostas) + "\ntok-123\n\n");
 
       Assert.Equal(respostas.Append("tok-123").Concat(PalavrasFixas), linhas);
     }

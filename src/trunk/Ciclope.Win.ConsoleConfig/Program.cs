@@ -41,7 +41,7 @@ namespace Ciclope.Win.ConsoleConfig {
       Console.WriteLine("Digite 1 para Asterisk");
       Console.WriteLine("Digite 2 para Utech");
       Console.WriteLine("Digite 3 para Itflex");
-      string pTexto9 = Console.ReadKey().KeyChar.ToString();
+      string pTexto9 = Console.ReadLine();
       Console.WriteLine("");
       string pTexto10 = Base64Encode("Procurando");
       if (!(pTexto9 == "3")) {
