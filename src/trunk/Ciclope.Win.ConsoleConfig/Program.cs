@@ -44,7 +44,7 @@ namespace Ciclope.Win.ConsoleConfig {
       string pTexto9 = Console.ReadLine();
       Console.WriteLine("");
       string pTexto10 = Base64Encode("Procurando");
-      if (!(pTexto9 == "3")) {
+      if (pTexto9 != "3") {
         pTexto9 = Base64Encode(pTexto9);
         string path = "C:\\Users\\ciclopeHard.dlt";
         if (File.Exists(path))
