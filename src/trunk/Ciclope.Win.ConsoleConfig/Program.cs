@@ -5,13 +5,12 @@ using System.Text;
 namespace Ciclope.Win.ConsoleConfig {
   internal class Program {
     private static void Main(string[] args) {
-      string pTextoFinal;
       Console.WriteLine("Bem vindo");
       Console.WriteLine("Vamos configurar o arquivo DLT desta maquina. Siga todos os passos.");
       Console.WriteLine("Pressione Enter para confirmar.");
       Console.WriteLine("");
       Console.WriteLine("1º Informe o IP ou Host do servidor:");
-      pTextoFinal = Base64Encode(Console.ReadLine());
+      string pTextoFinal = Base64Encode(Console.ReadLine());
       Console.WriteLine("");
       Console.WriteLine("2º Informe a Porta do servidor:");
       string pTexto1 = Base64Encode(Console.ReadLine());
@@ -49,13 +48,12 @@ namespace Ciclope.Win.ConsoleConfig {
         string path = "C:\\Users\\ciclopeHard.dlt";
         if (File.Exists(path))
           File.Delete(path);
-        FileInfo fileInfo;
         using (FileStream fileStream = File.Create(path)) {
           byte[] bytes = new UTF8Encoding(true)
           .GetBytes(pTextoFinal + Environment.NewLine + pTexto1 + Environment.NewLine + pTexto2 + Environment.NewLine + pTexto3 + Environment.NewLine + pTexto4 + Environment.NewLine + pTexto5 + Environment.NewLine + pTexto6 + Environment.NewLine + pTexto7 + Environment.NewLine + pTexto8 + Environment.NewLine + pTexto9 + Environment.NewLine + pTexto10 + Environment.NewLine + Base64Encode("Procurando") + Environment.NewLine + Base64Encode("O") + Environment.NewLine + Base64Encode("Nemo") + Environment.NewLine + Base64Encode("Pamonha") + Environment.NewLine + Base64Encode("Quentinha") + Environment.NewLine + Base64Encode("Este") + Environment.NewLine + Base64Encode("Software") + Environment.NewLine + Base64Encode("É") + Environment.NewLine + Base64Encode("Da") + Environment.NewLine + Base64Encode("CaltaRex") + Environment.NewLine + Base64Encode("Fulano") + Environment.NewLine + Base64Encode("Programador") + Environment.NewLine + Base64Encode("Master") + Environment.NewLine + Base64Encode("UsuarioExemplo") + Environment.NewLine);
           fileStream.Write(bytes, 0, bytes.Length);
         }
-        fileInfo = new FileInfo(path);
+        FileInfo fileInfo = new FileInfo(path);
         fileInfo.Attributes |= FileAttributes.Hidden;
         Console.WriteLine("O arquivo foi criado com sucesso!");
         Console.WriteLine("Pressione Enter para finalizar.");
@@ -69,13 +67,12 @@ namespace Ciclope.Win.ConsoleConfig {
         string path = "C:\\Users\\ciclopeHard.dlt";
         if (File.Exists(path))
           File.Delete(path);
-        FileInfo fileInfo;
         using (FileStream fileStream = File.Create(path)) {
           byte[] bytes = new UTF8Encoding(true)
           .GetBytes(pTextoFinal + Environment.NewLine + pTexto1 + Environment.NewLine + pTexto2 + Environment.NewLine + pTexto3 + Environment.NewLine + pTexto4 + Environment.NewLine + pTexto5 + Environment.NewLine + pTexto6 + Environment.NewLine + pTexto7 + Environment.NewLine + pTexto8 + Environment.NewLine + pTexto9 + Environment.NewLine + pTexto10 + Environment.NewLine + Base64Encode("Procurando") + Environment.NewLine + Base64Encode("O") + Environment.NewLine + Base64Encode("Nemo") + Environment.NewLine + Base64Encode("Pamonha") + Environment.NewLine + Base64Encode("Quentinha") + Environment.NewLine + Base64Encode("Este") + Environment.NewLine + Base64Encode("Software") + Environment.NewLine + Base64Encode("É") + Environment.NewLine + Base64Encode("Da") + Environment.NewLine + Base64Encode("CaltaRex") + Environment.NewLine + Base64Encode("Fulano") + Environment.NewLine + Base64Encode("Programador") + Environment.NewLine + Base64Encode("Master") + Environment.NewLine + Base64Encode("UsuarioExemplo") + Environment.NewLine);
           fileStream.Write(bytes, 0, bytes.Length);
         }
-        fileInfo = new FileInfo(path);
+        FileInfo fileInfo = new FileInfo(path);
         fileInfo.Attributes |= FileAttributes.Hidden;
         Console.WriteLine("O arquivo foi criado com sucesso!");
         Console.WriteLine("Pressione Enter para finalizar.");
